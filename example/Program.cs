@@ -38,7 +38,7 @@ public static class Program {
 		Say ("Level 1 button: the tutorial runs by itself");
 		canvas.LoadLevel1 ();
 		Run (2.2f);
-		Say ("hero walks: at " + hero.transform.position + ", step sound " + hero.GetComponent<AudioSource> ().isPlaying + ", Button1 scale " + Scale ("Button1"));
+		Say ("hero walks: at " + hero.transform.position + ", step sound " + hero.GetComponent<AudioSource> ().isPlaying + ", Button1 scale " + GameObject.Find ("Button1").transform.localScale.x);
 		Run (15);
 		Say ("civil car velocity " + GameObject.Find ("CivilCar").GetComponent<Rigidbody> ().velocity + ", target car gone " + !GameObject.Find ("TargetCar") + ", building gone " + !GameObject.Find ("Building"));
 		Say ("ground crack tilted " + GameObject.Find ("GroundCrack(Clone)").transform.eulerAngles.x + ", hero turned to " + hero.transform.eulerAngles.y + ", level3Check " + EnemyController.level3Check + ", message " + Shown ("Message"));
@@ -204,10 +204,6 @@ public static class Program {
 
 	static bool Music () {
 		return GameObject.Find ("BackGroundSound").GetComponent<AudioSource> ().enabled;
-	}
-
-	static float Scale (string name) {
-		return GameObject.Find (name).transform.localScale.x;
 	}
 
 	static void Say (string line) {
