@@ -75,9 +75,10 @@ public class AutoControlCharacter : MonoBehaviour
             EnemyController.level3Check = true;
 			GetComponent<Animator> ().SetFloat (Animator.StringToHash ("horizontal"), 1f, 0.15f, Time.deltaTime);
 			GetComponent<Animator> ().SetFloat (Animator.StringToHash ("vertical"), 0f, 0.15f, Time.deltaTime);
-			// This is scheduled on every turning frame. The first call stops the turn after about
-			// 0.6 s, roughly 30 degrees at 50 degrees per second.
-			Invoke ("RotateUnCheck", 0.6f);
+			// This is scheduled once. The call stops the turn after about 0.6 s, roughly 30 degrees
+			// at 50 degrees per second.
+			if (!IsInvoking ("RotateUnCheck"))
+				Invoke ("RotateUnCheck", 0.6f);
 			transform.Rotate (0f, 50f * Time.deltaTime, 0f);
 		}
 

@@ -21,7 +21,6 @@ public class CollisionWithCars : MonoBehaviour {
 
 	void OnTriggerEnter(Collider other)
 	{
-		carCollidedWith = other;
 		// The ground sound is not restarted while playing; the head-butt sound restarts every
 		// time.
 		if (other.gameObject.tag == "DestBuild" && EnemyAnimatorController.groucddistructionCheck) {
@@ -54,6 +53,7 @@ public class CollisionWithCars : MonoBehaviour {
 						other.gameObject.transform.root.GetComponent<Rigidbody> ().AddForce (Vector3.up * 500000);
 
 						Instantiate (sparksWhenHit, this.gameObject.transform.position, Quaternion.identity);
+						carCollidedWith = other;
 						rotateCheck = true;
 
 				}
@@ -83,9 +83,10 @@ public class CollisionWithCars : MonoBehaviour {
 		if (rotateCheck) {
 						carCollidedWith.gameObject.transform.
 				root.transform.Rotate (new Vector3 (0.5f, 0.5f, 0.5f) * Time.deltaTime * 100.0f);
-						// Re-invoked each step while spinning; the first call ends the spin after
-						// one second and arms destruction of the target car.
-						Invoke ("RotateCheckFalseInTime", 1.0f);
+						// Invoked once a spin; the call ends the spin after one second and arms
+						// destruction of the target car.
+						if (!IsInvoking ("RotateCheckFalseInTime"))
+							Invoke ("RotateCheckFalseInTime", 1.0f);
 				}
 		#endregion
 		

@@ -33,7 +33,7 @@ namespace UnityEngine {
 	public static class Engine {
 		internal static List<GameObject> scene = new List<GameObject> ();
 		internal static List<MonoBehaviour> fresh = new List<MonoBehaviour> ();
-		static List<(GameObject owner, float due, Action call)> timers = new List<(GameObject, float, Action)> ();
+		static List<(GameObject owner, float due, Action call, object key)> timers = new List<(GameObject, float, Action, object)> ();
 		static float now;
 
 		// Runs one frame of that length; click is the GUI click point of this frame, if any.
@@ -56,8 +56,12 @@ namespace UnityEngine {
 				if (t.owner) t.call ();
 		}
 
-		internal static void Later (GameObject owner, float seconds, Action call) {
-			timers.Add ((owner, now + seconds, call));
+		internal static void Later (GameObject owner, float seconds, Action call, object key = null) {
+			timers.Add ((owner, now + seconds, call, key));
+		}
+
+		internal static bool Pending (object key) {
+			return timers.Exists (t => t.owner && Equals (t.key, key));
 		}
 
 		internal static void Call (MonoBehaviour b, string method, object value = null) {
@@ -124,7 +128,11 @@ namespace UnityEngine {
 
 	public class MonoBehaviour : Behaviour {
 		public void Invoke (string methodName, float time) {
-			Engine.Later (gameObject, time, () => Engine.Call (this, methodName));
+			Engine.Later (gameObject, time, () => Engine.Call (this, methodName), (this, methodName));
+		}
+
+		public bool IsInvoking (string methodName) {
+			return Engine.Pending ((this, methodName));
 		}
 
 		public static void print (object message) {

@@ -223,6 +223,13 @@ public class GameTests {
 		Program.Run (0.3f);
 		Assert.False (Shown ("TargetCar"));
 		Assert.Equal (16, GameObject.Find ("CarExplosion(Clone)").transform.position.z);
+		// Another trigger met during the spin leaves the spin on the car.
+		Open ("Level1");
+		ArmedTouch ("TargetCarBody");
+		Program.Touch (Program.limb, GameObject.Find ("Building"));
+		Program.Run (0.5f);
+		Assert.NotEqual (Quaternion.identity, GameObject.Find ("TargetCar").transform.rotation);
+		Assert.Equal (Quaternion.identity, GameObject.Find ("Building").transform.rotation);
 	}
 
 	[Fact]
