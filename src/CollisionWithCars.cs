@@ -23,7 +23,7 @@ public class CollisionWithCars : MonoBehaviour {
 	{
 		// The ground sound is not restarted while playing; the head-butt sound restarts every
 		// time.
-		if (other.gameObject.tag == "DestBuild" && EnemyAnimatorController.groucddistructionCheck) {
+		if (other.gameObject.tag == "DestBuild" && EnemyAnimatorController.groundDestructionCheck) {
 			audioSource.clip = groundSound;
 			if(!audioSource.isPlaying)
 			{

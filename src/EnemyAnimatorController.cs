@@ -9,7 +9,7 @@ public class EnemyAnimatorController : MonoBehaviour {
 	public static bool rightHandHitStateCheck = false;
 	public static bool jumpStateCheck = false;
 	public static bool frontKickHitStateCheck = false;
-	public static bool groucddistructionCheck = false;
+	public static bool groundDestructionCheck = false;
 	public static bool headButtCheck = false;
 	Animator animator;
 
@@ -23,6 +23,6 @@ public class EnemyAnimatorController : MonoBehaviour {
 		animator.SetBool (Animator.StringToHash ("rightHandHit"), rightHandHitStateCheck);
 		animator.SetBool (Animator.StringToHash ("jump"), jumpStateCheck);
 		animator.SetBool (Animator.StringToHash ("frontKickHit"), frontKickHitStateCheck);
-		groucddistructionCheck = jumpStateCheck;
+		groundDestructionCheck = jumpStateCheck;
 	}
 }
