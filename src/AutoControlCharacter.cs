@@ -16,11 +16,11 @@ public class AutoControlCharacter : MonoBehaviour
     int i = 10;
     int count;
     Vector3 to = new Vector3(1.5f, 1.5f, 1.5f);
-    bool momvementCheck;
+    bool movementCheck;
     bool rotatecheck;
     bool rotatecheck1;
     CharacterController controller;
-    Quaternion targetRotaion;
+    Quaternion targetRotation;
 
     public GameObject button1;
     public GameObject button2;
@@ -45,7 +45,7 @@ public class AutoControlCharacter : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (momvementCheck)
+        if (movementCheck)
         {
 			GetComponent<Animator> ().SetFloat (Animator.StringToHash ("horizontal"), 1f, 0.15f, Time.deltaTime);
 			GetComponent<Animator> ().SetFloat (Animator.StringToHash ("vertical"), 0f, 0.15f, Time.deltaTime);
@@ -82,7 +82,7 @@ public class AutoControlCharacter : MonoBehaviour
 			transform.Rotate (0f, 50f * Time.deltaTime, 0f);
 		}
 
-        if (momvementCheck)
+        if (movementCheck)
         {
             if (!audio.isPlaying)
             {
@@ -168,25 +168,25 @@ public class AutoControlCharacter : MonoBehaviour
         // nothing.
         if (other.gameObject.name == "StopPoints1" && count == 0)
         {
-            momvementCheck = false;
+            movementCheck = false;
             Button1();
             count = 1;
         }
         if (other.gameObject.name == "StopPoints2" && count == 1)
         {
-            momvementCheck = false;
+            movementCheck = false;
             Button2();
             count = 2;
         }
         if (other.gameObject.name == "StopPoints3" && count == 2)
         {
-            momvementCheck = false;
+            movementCheck = false;
             Button3();
             count = 3;
         }
         if (other.gameObject.name == "StopPoints4" && count == 3)
         {
-            momvementCheck = false;
+            movementCheck = false;
             Button4();
             count = 4;
           		// The turn begins 2 s after the last stop. Walking is not restarted here.
@@ -199,12 +199,12 @@ public class AutoControlCharacter : MonoBehaviour
 		rotatecheck1 = true;
         Button4();
         GetComponent<Animator> ().SetFloat (Animator.StringToHash ("horizontal"), 0f, 0.15f, Time.deltaTime);
-		momvementCheck = false;
+		movementCheck = false;
 	}
 
     void MovePlayer()
     {
-        momvementCheck = true;
+        movementCheck = true;
         CollisionWithCars.addForceCheck = false;
     }
 

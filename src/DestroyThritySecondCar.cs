@@ -9,7 +9,7 @@ public class DestroyThritySecondCar : MonoBehaviour {
 		if (destroyCheck) {
 			// The explosion spawns after the same 3 seconds as the destroy, at the car's last
 			// position.
-			Invoke ("InstantiateExpolsion",3.0f);
+			Invoke ("InstantiateExplosion",3.0f);
 
 				Destroy(this.gameObject,3.0f);
 	
@@ -17,7 +17,7 @@ public class DestroyThritySecondCar : MonoBehaviour {
 		}
 	}
 
-	void InstantiateExpolsion()
+	void InstantiateExplosion()
 	{
 		Instantiate (explosion, this.gameObject.transform.position, Quaternion.identity);
 	}
