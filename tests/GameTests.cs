@@ -7,7 +7,7 @@ using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-// The jobs of JOBS.md, played through the example's scenes on the stand-in engine.
+// The game's jobs, played through the example's scenes on the stand-in engine.
 public class GameTests {
 	static GameTests () {
 		SceneManager.build = Program.Build;
